@@ -12,8 +12,8 @@ public class TLLInterface
 	private const string MyPublicKey = "<RSAKeyValue><Modulus>1c9EDaZ0OEUxc1/M6zyX3/mDNLGdkUwtsxAjouiDUnQy0UwmkaOE/nqvUHAR6NyimHdeXOX5nx88RCsUhkYDUmyWhbTb9GCrU67xJ7KgPv5ZEhGz/i821cRJzJozWZ+5KrF2UR/6pRABYjBJU/KkCN2wSyzRci3uqHIuEU/NBP8Whdjglba1rYa+JIRTQBrgXnpXAj+iVbsnHXjlsTM7PGvXhZ2hmzpbhueDUU4yfIKhWXd1JMeYZWiCjRDiLd+zWwROfW4E1Tq1N4xa6zCBQ3FFN4OJWU5mOgVZx2kSs92CxHVbmtk07E+UdZrcQ7fkvGjFXRVRC0KScpUPRKdwxX/XjBJwrQ0SpGfQT14UvOPw0msltQHQSyetcTo3BsA6LS1H5jMB6gvAIju8P0zJY++qI8nkCTfqIUsBpQiulkmVo9KpryQnlq97swKTsz3kubeznnyLomuRwykFb4/ItIZerKViPBCNUIk5uch2dnWBF8Bx03+XoK53pgFZNI2/rP2sQzn4eJngiGNxRVzRk737uhI8y40nlYalRa4Wizksiz1acun6cDBefBPwzLZZhoEfvmRVMRgH+bEZMDWzEBY3xrnOFwZ41Mr4W3eNrZivgRYRnze76i7QqmxAFECGJlI/1ZD98IqTYVkKeWznzTf9LgRSy8x7V4Y06gY0wP8=</Modulus><Exponent>AQAB</Exponent></RSAKeyValue>";
 	private const string MyLicenseXML = "<License xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">\r\n  <ProductName>Treek's Licensing Library</ProductName>\r\n  <OwnerName>Sample Owner</OwnerName>\r\n  <SerialNumber>XXXXX-XXXXX-XXXXX-XXXXX-XXXXX</SerialNumber>\r\n  <ExpirationDate>0001-01-01T00:00:00</ExpirationDate>\r\n  <ExpirationCheckOnlineOnly>false</ExpirationCheckOnlineOnly>\r\n  <Restrictions>Single developer license</Restrictions>\r\n  <HardwareID />\r\n  <LicenseInfo1 />\r\n  <LicenseInfo2 />\r\n  <LicenseInfo3 />\r\n<Signature xmlns=\"http://www.w3.org/2000/09/xmldsig#\"><SignedInfo><CanonicalizationMethod Algorithm=\"http://www.w3.org/TR/2001/REC-xml-c14n-20010315\" /><SignatureMethod Algorithm=\"http://www.w3.org/2000/09/xmldsig#rsa-sha1\" /><Reference URI=\"\"><Transforms><Transform Algorithm=\"http://www.w3.org/TR/2001/REC-xml-c14n-20010315\" /><Transform Algorithm=\"http://www.w3.org/2000/09/xmldsig#enveloped-signature\" /></Transforms><DigestMethod Algorithm=\"http://www.w3.org/2000/09/xmldsig#sha1\" /><DigestValue>AvfgWh8WyPgmWsMbHm2v6+WvQu0=</DigestValue></Reference></SignedInfo><SignatureValue>I0jAUH00W7r6ctjduCpvtJ99V5T7RGVnI0H5MiGDmpwAOJ+MoHaBVXL/984M0BUJDihE5GCf+53vKfhHHrYH1ASfON88V5uNY9EjxcbPRGTiyN9usqKMQU3qmTG2iE/J+n7B/mRbEfzfAtCF5UpzmW3Dzrook3SIiEQ821T/8ohoV3CMlCWUQXxT6b6ooIYBcNyjRDAZja0iy8WV9EMYy5zsRuPBhgUJNktdCTHAruQHjQhAdrWy7y4tjzpugnoYtEljWmxAXJYd6pI0z3qlaLlBITWEY16TeDzCGcQCBmuWihLclFNo/jqPHFslw4H15VxOFXV+rErQ90K7UpvEXoB3hhMqvNlphuq6ICtEFaCyk1zIpUDGmkfYSDZ58DYzB0QQQfHf8roERZhrQAvLhASbxhGp2pWKqIU5ZAQs4fQ2lJR4i6DnaiXx5gbu8gB1yM8zwsq9dkkEtzrqntLShghgp7Skv1nkFRU5riLkS7GtX/jlTJ0mCDEiOyPzJuC5osBVEKHJyG2ikiDUUtqvREq8EUePCxkb/tmbc6WVldT8hZZZeYAr5/aqQbC5zp80r6KQFGtQML5cZc+fVDcHO6JdDKP0wnQjx9zExZZBEddHxdVXAyD5WJy/fAE/wP9RQk5ZncwZVjztUeDBrBiv8mab7/CxncpdgPwqhCCNKec=</SignatureValue></Signature></License>";
 
-	// REST API base url
-	private const string strAPIUrl = "https://licensing-api.example:8080/";
+	// REST API base url, from the LicensingApiUrl setting in App.config
+	private static readonly string strAPIUrl = System.Configuration.ConfigurationManager.AppSettings["LicensingApiUrl"];
 
 	// The following constants are used in a Rijndael 256 bit encryption.
 
@@ -33,7 +33,7 @@ public class TLLInterface
 		SetLicenseInformation();
 
 		string strError = "";
-		bool bValid = IsLicenseValid(out strError);		// executes code in the licensing library to warm up its code
+		bool bValid = IsLicenseValid(ref strError);		// executes code in the licensing library to warm up its code
 	}
 
 	public License MyLicense
@@ -46,7 +46,7 @@ public class TLLInterface
 	/// Before calling IsLicenseValid, the program should have called Register (after prompting the user for a license file)
 	/// You can also call Register manually
 	/// </summary>
-	public bool IsLicenseValid(out string ErrorMessage)
+	public bool IsLicenseValid(ref string ErrorMessage)
 	{
 		string strAppPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
 		string strKeyFile = strAppPath + "\\registration_msg_viewer.key";

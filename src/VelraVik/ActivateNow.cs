@@ -245,6 +245,7 @@ namespace VelraVik
             this.TextBox1.Name = "TextBox1";
             this.TextBox1.Size = new System.Drawing.Size(154, 20);
             this.TextBox1.TabIndex = 2;
+            this.TextBox1.Visible = false;
             // 
             // Label4
             // 

@@ -114,7 +114,7 @@ namespace quadeLix
 
                         break;
                     case "Date(YYYY-MM-DD)+From+Subject":
-                        this.SaveAs(message, (this.DestinationPath + "/" + (" (" + message.DeliveryTime.ToString("s").Substring(0, 10) + ") " + message.SentRepresentingName + messageNamme)).Replace(":", "-"), this.Format);
+                        this.SaveAs(message, (this.DestinationPath + "/" + (" (" + message.DeliveryTime.ToString("s").Substring(0, 10) + ") " + message.SentRepresentingName + "-" + messageNamme)).Replace(":", "-"), this.Format);
 
                         break;
                     default:

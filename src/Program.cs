@@ -1,0 +1,14 @@
+using System;
+using System.Windows.Forms;
+namespace VelraVik
+{
+    static class Program
+    {
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.Run(new Initialize());
+        }
+    }
+}
