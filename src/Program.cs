@@ -7,7 +7,6 @@ namespace VelraVik
         [STAThread]
         static void Main()
         {
-            Application.EnableVisualStyles();
             Application.Run(new Initialize());
         }
     }
