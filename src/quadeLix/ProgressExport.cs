@@ -83,48 +83,58 @@ namespace quadeLix
                     }
                 }
 
+                string senderName = message.SentRepresentingName ?? string.Empty;
+                foreach (char cc in this.ic)
+                {
+                    senderName = senderName.Replace(cc, '-');
+                }
+
                 switch (this.NammingConvention)
                 {
                     case "Subject":
                         this.SaveAs(message, (this.DestinationPath + "/" + messageNamme), this.Format);
                         break;
                     case "Subject+Date(YYYY-MM-DD)":
-                        this.SaveAs(message, (this.DestinationPath + "/" + (messageNamme + " (" + message.DeliveryTime.ToString("s").Substring(0, 10) + ")")).Replace(":", "-"), this.Format);
+                        this.SaveAs(message, this.DestinationPath + "/" + (messageNamme + " (" + message.DeliveryTime.ToString("s").Substring(0, 10) + ")").Replace(":", "-"), this.Format);
 
                         break;
                     case "Subject+Date(DD-MM-YYYY)":
-                        this.SaveAs(message, (this.DestinationPath + "/" + (messageNamme + " (" + message.DeliveryTime.ToString("d").Replace('/', '-') + ")")).Replace(":", "-"), this.Format);
+                        this.SaveAs(message, this.DestinationPath + "/" + (messageNamme + " (" + message.DeliveryTime.ToString("dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture) + ")").Replace(":", "-"), this.Format);
 
                         break;
                     case "Date(YYYY-MM-DD)+Subject":
-                        this.SaveAs(message, (this.DestinationPath + "/" + (" (" + message.DeliveryTime.ToString("s").Substring(0, 10) + ") " + messageNamme)).Replace(":", "-"), this.Format);
+                        this.SaveAs(message, this.DestinationPath + "/" + (" (" + message.DeliveryTime.ToString("s").Substring(0, 10) + ") " + messageNamme).Replace(":", "-"), this.Format);
                     
                         break;
                     case "From+Subject+Date(DD-MM-YYYY)":
-                        this.SaveAs(message, (this.DestinationPath + "/" + (message.SentRepresentingName + "-" + messageNamme + " (" + message.DeliveryTime.ToString("d").Replace('/', '-') + ")")).Replace(":", "-"), this.Format);
+                        this.SaveAs(message, this.DestinationPath + "/" + (senderName + "-" + messageNamme + " (" + message.DeliveryTime.ToString("dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture) + ")").Replace(":", "-"), this.Format);
 
                         break;
                     case "From+Subject+Date(YYYY-MM-DD)":
-                        this.SaveAs(message, (this.DestinationPath + "/" + (message.SentRepresentingName + "-" + messageNamme + " (" + message.DeliveryTime.ToString("s").Substring(0, 10) + ")")).Replace(":", "-"), this.Format);
+                        this.SaveAs(message, this.DestinationPath + "/" + (senderName + "-" + messageNamme + " (" + message.DeliveryTime.ToString("s").Substring(0, 10) + ")").Replace(":", "-"), this.Format);
 
 
                         break;
                     case "Date(DD-MM-YYYY)+From+Subject":
-                        this.SaveAs(message, (this.DestinationPath + "/" + (" (" + message.DeliveryTime.ToString("d").Replace('/', '-') + ") " + message.SentRepresentingName + "-" + messageNamme)).Replace(":", "-"), this.Format);
+                        this.SaveAs(message, this.DestinationPath + "/" + (" (" + message.DeliveryTime.ToString("dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture) + ") " + senderName + "-" + messageNamme).Replace(":", "-"), this.Format);
 
                         break;
                     case "Date(YYYY-MM-DD)+From+Subject":
-                        this.SaveAs(message, (this.DestinationPath + "/" + (" (" + message.DeliveryTime.ToString("s").Substring(0, 10) + ") " + message.SentRepresentingName + "-" + messageNamme)).Replace(":", "-"), this.Format);
+                        this.SaveAs(message, this.DestinationPath + "/" + (" (" + message.DeliveryTime.ToString("s").Substring(0, 10) + ") " + senderName + "-" + messageNamme).Replace(":", "-"), this.Format);
 
                         break;
                     default:
-                        this.SaveAs(message, (this.DestinationPath + "/" + (messageNamme + " (" + message.DeliveryTime.ToString("d").Replace('/', '-') + ")")).Replace(":", "-"), this.Format);
+                        this.SaveAs(message, this.DestinationPath + "/" + (messageNamme + " (" + message.DeliveryTime.ToString("dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture) + ")").Replace(":", "-"), this.Format);
 
                         break;
                 }
             }
-            catch (Exception)
+            catch (Exception x) when (!(x is System.Threading.ThreadAbortException))
             {
+                this.Invoke((MethodInvoker)delegate
+                {
+                    MessageBox.Show(this, "The message \"" + message.Subject + "\" could not be exported: " + x.Message);
+                });
             }
         }
         private void SaveAs(Aspose.Email.Outlook.MapiMessage message,string path, string Format)
@@ -152,6 +162,7 @@ namespace quadeLix
 
                     writer.Write(mailMessage.Body);
                     writer.Flush();
+                    writer.Close();
                     break;
                 default:
                     mailMessage.Save(AppendFileNumberIfExists(path + ".eml", ".eml"), Aspose.Email.Mail.SaveOptions.DefaultEml);

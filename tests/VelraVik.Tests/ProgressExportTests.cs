@@ -10,9 +10,9 @@ using Xunit;
 
 public class ProgressExportTests
 {
-    private static string[] Export(MapiMessage message, string naming, string format)
+    private static string[] Export(MapiMessage message, string naming, string format, string folder = null)
     {
-        string folder = Ui.NewFolder();
+        folder = folder ?? Ui.NewFolder();
         using (var progress = new ProgressExport(null, naming, folder, format))
         {
             var handle = progress.Handle;
@@ -45,6 +45,25 @@ public class ProgressExportTests
         finally
         {
             CultureInfo.CurrentCulture = culture;
+        }
+    }
+
+    [Fact]
+    public void The_file_stays_in_its_folder_and_a_failure_is_reported()
+    {
+        MapiMessage message = Ui.Three()[0];
+        typeof(MapiMessage).GetProperty("SentRepresentingName").SetValue(message, "Sales/Support");
+        string folder = Path.Combine(Ui.NewFolder(), "Mail: 2024");
+        Directory.CreateDirectory(folder);
+        using (var windows = new Windows())
+        {
+            // The sender's separators become "-", and the folder's own ":" stays.
+            Assert.Equal("Sales-Support-Quarterly Report (2024-03-10).eml", Path.GetFileName(Export(message, "From+Subject+Date(YYYY-MM-DD)", "eml", folder).Single()));
+            Assert.Empty(windows.Messages);
+            // A name too long for the file system can't be saved, and the user is told.
+            typeof(MapiMessage).GetProperty("Subject").SetValue(message, new string('a', 300));
+            Assert.Empty(Export(message, "Subject", "eml"));
+            Assert.StartsWith("The message \"aaa", windows.Messages.Single());
         }
     }
 
