@@ -30,7 +30,7 @@ namespace VelraVik
         }
         private void buttonSearch_Click(object sender, EventArgs e)
         {
-            // Stop stays enabled until the search finishes or is stopped.
+            // Search stays disabled, and Stop enabled, until the search finishes or is stopped.
             buttonSearch.Enabled = false;
             buttonStop.Enabled = true;
             mailList.Items.Clear();
@@ -41,7 +41,7 @@ namespace VelraVik
             { MessageBox.Show("Please Select A Search Criteria!");
                 buttonSearch.Enabled = true; }
             else
-            { searchThread.Start(); buttonSearch.Enabled = true; }
+            { searchThread.Start(); }
         }
         public void Search()
         {
@@ -58,10 +58,11 @@ namespace VelraVik
             { MessageBox.Show($"{mailList.Items.Count} Messages Found!"); }
             else
             { MessageBox.Show("No Results Found!"); }
-            // Stop is disabled through Invoke because this runs on the search thread.
+            // Stop is disabled, and Search enabled, through Invoke because this runs on the search thread.
             this.Invoke((MethodInvoker)(() =>
             {
                 buttonStop.Enabled = false;
+                buttonSearch.Enabled = true;
             }));
         }
         /// <summary>
@@ -70,8 +71,15 @@ namespace VelraVik
         /// </summary>
         private void SearchMail()
         {
-            mailList.Items.Clear();
-            searchResultList.Clear();
+            string toText = "", fromText = "", subjectText = "";
+            this.Invoke((MethodInvoker)(() =>
+            {
+                mailList.Items.Clear();
+                searchResultList.Clear();
+                toText = TO.Text.ToLower();
+                fromText = From.Text.ToLower();
+                subjectText = Subject.Text.ToLower();
+            }));
             try
             {
             
@@ -84,7 +92,7 @@ namespace VelraVik
                         // Both sides are lower-cased, so this is a case-insensitive substring
                         // match: "smith" finds "John Smith". An empty text box matches every
                         // message.
-                        if (message.DisplayTo.ToLower().Contains(TO.Text.ToLower()))
+                        if (message.DisplayTo.ToLower().Contains(toText))
                         {
                             this.Invoke((MethodInvoker)(() => { mailList.Items.Add(BuildList(message)); }));
                         }
@@ -94,7 +102,7 @@ namespace VelraVik
                 {
                     foreach (var message in Messages)
                     {
-                        if (message.SenderName.ToLower().Contains(From.Text.ToLower()))
+                        if (message.SenderName.ToLower().Contains(fromText))
                         {
                             this.Invoke((MethodInvoker)(() => { mailList.Items.Add(BuildList(message)); }));
                         }
@@ -104,7 +112,7 @@ namespace VelraVik
                 {
                     foreach (var message in Messages)
                     {
-                        if (message.Subject.ToLower().Contains(Subject.Text.ToLower()))
+                        if (message.Subject.ToLower().Contains(subjectText))
                         {
                             this.Invoke((MethodInvoker)(() => { mailList.Items.Add(BuildList(message)); }));
                         }
@@ -271,6 +279,10 @@ namespace VelraVik
                 ActivateNow newfrm = new ActivateNow();
                 newfrm.ShowDialog();
             }
+            else if (mailList.SelectedItems.Count == 0)
+            {
+                MessageBox.Show("Please Select A File To Save!");
+            }
             else
             {
                 MapiMessage mapi = searchResultList[mailList.Items.IndexOf(mailList.SelectedItems[0])];
@@ -300,6 +312,10 @@ namespace VelraVik
                 ActivateNow newfrm = new ActivateNow();
                 newfrm.ShowDialog();
             }
+            else if (mailList.SelectedItems.Count == 0)
+            {
+                MessageBox.Show("Please Select A File To Save!");
+            }
             else
             {
                 MapiMessage mapi = searchResultList[mailList.Items.IndexOf(mailList.SelectedItems[0])];
@@ -313,6 +329,7 @@ namespace VelraVik
                     // The writer uses StreamWriter's default UTF-8 encoding.
                     writer.Write(mapi.BodyRtf);
                     writer.Flush();
+                    writer.Close();
                 }
             }
         }
@@ -327,6 +344,10 @@ namespace VelraVik
             {
                 ActivateNow newfrm = new ActivateNow();
                 newfrm.ShowDialog();
+            }
+            else if (mailList.SelectedItems.Count == 0)
+            {
+                MessageBox.Show("Please Select A File To Save!");
             }
             else
             {
@@ -353,6 +374,10 @@ namespace VelraVik
                 ActivateNow newfrm = new ActivateNow();
                 newfrm.ShowDialog();
             }
+            else if (mailList.SelectedItems.Count == 0)
+            {
+                MessageBox.Show("Please Select A File To Save!");
+            }
             else
             {
                 MapiMessage mapi = searchResultList[mailList.Items.IndexOf(mailList.SelectedItems[0])];
@@ -378,6 +403,7 @@ namespace VelraVik
             this.Invoke((MethodInvoker)(() =>
             {
                 buttonStop.Enabled = false;
+                buttonSearch.Enabled = true;
             }));
         }
         private void buttonSearch_MouseEnter(object sender, EventArgs e)
@@ -419,9 +445,11 @@ namespace VelraVik
             dateTimeAfter.ResetText();
             dateTimeOn.ResetText();
             mailList.Items.Clear();
+            searchResultList.Clear();
             // searchThread is null until Search has first been clicked.
             if (searchThread != null)
                 searchThread.Abort();
+            buttonSearch.Enabled = true;
         }
         private void btnExport_MouseEnter(object sender, EventArgs e)
         {
@@ -448,6 +476,7 @@ namespace VelraVik
             }
             catch (Exception x)
             {
+                MessageBox.Show(x.Message);
             }
             btnExport.Enabled = true;
         }

@@ -62,12 +62,20 @@ public class JobTests
         {
             Ui.Get<RadioButton>(search, "radioButtonFrom").Checked = true;
             Ui.Get<TextBox>(search, "From").Text = "BOB";
-            Ui.Get<Button>(search, "buttonSearch").PerformClick();
-            windows.WaitFor(() => windows.Messages.Count > 0);
+            Button searchButton = Ui.Get<Button>(search, "buttonSearch");
+            searchButton.PerformClick();
+            // While it runs, Search can't start a second search beside it.
+            Assert.False(searchButton.Enabled);
+            searchButton.PerformClick();
+            windows.WaitFor(() => searchButton.Enabled);
             Assert.Equal("1 Messages Found!", windows.Messages.Single());
             ListView list = Ui.Get<ListView>(search, "mailList");
             Assert.Equal(new[] { "Bob Builder" }, list.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
             Assert.Equal(new[] { "Bob Builder" }, Ui.Get<System.Collections.Generic.List<MapiMessage>>(search, "searchResultList").Select(m => m.SenderName));
+            // New Search empties the results too, so Export has nothing left to export.
+            Ui.Get<Button>(search, "buttonNewSearch").PerformClick();
+            Ui.Get<Button>(search, "btnExport").PerformClick();
+            Assert.DoesNotContain(windows.Opened, f => f is Export);
         }
     }
 
