@@ -5,10 +5,10 @@ namespace quadeLix
 
     public partial class ProgressExport : Form
     {
-        private char[] ic = new char[] { '\\', '/', ':', '*', '?', '"', '<', '>', '|', '[', ']', '^', '`', '~' };
+        private char[] invalidFileNameChars = new char[] { '\\', '/', ':', '*', '?', '"', '<', '>', '|', '[', ']', '^', '`', '~' };
               private System.Collections.Generic.List<Aspose.Email.Outlook.MapiMessage> SelectedMessages;
         private string DestinationPath;
-        private string Format; private string NammingConvention;
+        private string Format; private string NamingConvention;
 
         private System.Threading.Thread ExportingThread;
         private char[] numberChars = new char[] { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '(', ')', ' ' };
@@ -17,7 +17,7 @@ namespace quadeLix
             this.InitializeComponent();
             this.SelectedMessages = messages;
             this.DestinationPath = path;
-            this.NammingConvention = name;
+            this.NamingConvention = name;
             this.Format = format;    
         }
 
@@ -69,62 +69,62 @@ namespace quadeLix
             });
             try
             {
-                string messageNamme = message.Subject;
+                string messageName = message.Subject;
 
-                if(messageNamme=="" || messageNamme == null)
+                if(messageName=="" || messageName == null)
                 {
-                    messageNamme = "(no subject)";
+                    messageName = "(no subject)";
                 }
                 else
                 {
-                    foreach (char cc in this.ic)
+                    foreach (char cc in this.invalidFileNameChars)
                     {
-                        messageNamme=messageNamme.Replace(cc, '-');
+                        messageName=messageName.Replace(cc, '-');
                     }
                 }
 
                 string senderName = message.SentRepresentingName ?? string.Empty;
-                foreach (char cc in this.ic)
+                foreach (char cc in this.invalidFileNameChars)
                 {
                     senderName = senderName.Replace(cc, '-');
                 }
 
-                switch (this.NammingConvention)
+                switch (this.NamingConvention)
                 {
                     case "Subject":
-                        this.SaveAs(message, (this.DestinationPath + "/" + messageNamme), this.Format);
+                        this.SaveAs(message, (this.DestinationPath + "/" + messageName), this.Format);
                         break;
                     case "Subject+Date(YYYY-MM-DD)":
-                        this.SaveAs(message, this.DestinationPath + "/" + (messageNamme + " (" + message.DeliveryTime.ToString("s").Substring(0, 10) + ")").Replace(":", "-"), this.Format);
+                        this.SaveAs(message, this.DestinationPath + "/" + (messageName + " (" + message.DeliveryTime.ToString("s").Substring(0, 10) + ")").Replace(":", "-"), this.Format);
 
                         break;
                     case "Subject+Date(DD-MM-YYYY)":
-                        this.SaveAs(message, this.DestinationPath + "/" + (messageNamme + " (" + message.DeliveryTime.ToString("dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture) + ")").Replace(":", "-"), this.Format);
+                        this.SaveAs(message, this.DestinationPath + "/" + (messageName + " (" + message.DeliveryTime.ToString("dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture) + ")").Replace(":", "-"), this.Format);
 
                         break;
                     case "Date(YYYY-MM-DD)+Subject":
-                        this.SaveAs(message, this.DestinationPath + "/" + (" (" + message.DeliveryTime.ToString("s").Substring(0, 10) + ") " + messageNamme).Replace(":", "-"), this.Format);
+                        this.SaveAs(message, this.DestinationPath + "/" + (" (" + message.DeliveryTime.ToString("s").Substring(0, 10) + ") " + messageName).Replace(":", "-"), this.Format);
                     
                         break;
                     case "From+Subject+Date(DD-MM-YYYY)":
-                        this.SaveAs(message, this.DestinationPath + "/" + (senderName + "-" + messageNamme + " (" + message.DeliveryTime.ToString("dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture) + ")").Replace(":", "-"), this.Format);
+                        this.SaveAs(message, this.DestinationPath + "/" + (senderName + "-" + messageName + " (" + message.DeliveryTime.ToString("dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture) + ")").Replace(":", "-"), this.Format);
 
                         break;
                     case "From+Subject+Date(YYYY-MM-DD)":
-                        this.SaveAs(message, this.DestinationPath + "/" + (senderName + "-" + messageNamme + " (" + message.DeliveryTime.ToString("s").Substring(0, 10) + ")").Replace(":", "-"), this.Format);
+                        this.SaveAs(message, this.DestinationPath + "/" + (senderName + "-" + messageName + " (" + message.DeliveryTime.ToString("s").Substring(0, 10) + ")").Replace(":", "-"), this.Format);
 
 
                         break;
                     case "Date(DD-MM-YYYY)+From+Subject":
-                        this.SaveAs(message, this.DestinationPath + "/" + (" (" + message.DeliveryTime.ToString("dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture) + ") " + senderName + "-" + messageNamme).Replace(":", "-"), this.Format);
+                        this.SaveAs(message, this.DestinationPath + "/" + (" (" + message.DeliveryTime.ToString("dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture) + ") " + senderName + "-" + messageName).Replace(":", "-"), this.Format);
 
                         break;
                     case "Date(YYYY-MM-DD)+From+Subject":
-                        this.SaveAs(message, this.DestinationPath + "/" + (" (" + message.DeliveryTime.ToString("s").Substring(0, 10) + ") " + senderName + "-" + messageNamme).Replace(":", "-"), this.Format);
+                        this.SaveAs(message, this.DestinationPath + "/" + (" (" + message.DeliveryTime.ToString("s").Substring(0, 10) + ") " + senderName + "-" + messageName).Replace(":", "-"), this.Format);
 
                         break;
                     default:
-                        this.SaveAs(message, this.DestinationPath + "/" + (messageNamme + " (" + message.DeliveryTime.ToString("dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture) + ")").Replace(":", "-"), this.Format);
+                        this.SaveAs(message, this.DestinationPath + "/" + (messageName + " (" + message.DeliveryTime.ToString("dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture) + ")").Replace(":", "-"), this.Format);
 
                         break;
                 }
