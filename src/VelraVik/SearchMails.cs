@@ -46,7 +46,7 @@ namespace VelraVik
         public void Search()
         {
             // Search runs on searchThread, so changes to the ListView and the result list are
-            // marshalled to the UI thread with Invoke. Each BuildList call below goes through
+            // marshalled to the UI thread with Invoke. Each BuildListItem call below goes through
             // Invoke for the same reason.
             this.Invoke((MethodInvoker)(() =>
             {
@@ -94,7 +94,7 @@ namespace VelraVik
                         // message.
                         if (message.DisplayTo.ToLower().Contains(toText))
                         {
-                            this.Invoke((MethodInvoker)(() => { mailList.Items.Add(BuildList(message)); }));
+                            this.Invoke((MethodInvoker)(() => { mailList.Items.Add(BuildListItem(message)); }));
                         }
                     }
                 }
@@ -104,7 +104,7 @@ namespace VelraVik
                     {
                         if (message.SenderName.ToLower().Contains(fromText))
                         {
-                            this.Invoke((MethodInvoker)(() => { mailList.Items.Add(BuildList(message)); }));
+                            this.Invoke((MethodInvoker)(() => { mailList.Items.Add(BuildListItem(message)); }));
                         }
                     }
                 }
@@ -114,7 +114,7 @@ namespace VelraVik
                     {
                         if (message.Subject.ToLower().Contains(subjectText))
                         {
-                            this.Invoke((MethodInvoker)(() => { mailList.Items.Add(BuildList(message)); }));
+                            this.Invoke((MethodInvoker)(() => { mailList.Items.Add(BuildListItem(message)); }));
                         }
                     }
                 }
@@ -126,7 +126,7 @@ namespace VelraVik
                         // is strict. A message delivered at exactly that moment is excluded.
                         if (message.DeliveryTime < dateTimeBefore.Value)
                         {
-                            this.Invoke((MethodInvoker)(() => { mailList.Items.Add(BuildList(message)); }));
+                            this.Invoke((MethodInvoker)(() => { mailList.Items.Add(BuildListItem(message)); }));
                         }
                     }
                 }
@@ -138,7 +138,7 @@ namespace VelraVik
                         // value is excluded.
                         if (message.DeliveryTime > dateTimeAfter.Value)
                         {
-                            this.Invoke((MethodInvoker)(() => { mailList.Items.Add(BuildList(message)); }));
+                            this.Invoke((MethodInvoker)(() => { mailList.Items.Add(BuildListItem(message)); }));
                         }
                     }
                 }
@@ -150,7 +150,7 @@ namespace VelraVik
                         // and one at 23:40 both match when the picker shows that calendar day.
                         if (message.DeliveryTime.ToLongDateString() == dateTimeOn.Value.ToLongDateString())
                         {
-                            this.Invoke((MethodInvoker)(() => { mailList.Items.Add(BuildList(message)); }));
+                            this.Invoke((MethodInvoker)(() => { mailList.Items.Add(BuildListItem(message)); }));
                         }
                     }
                 }
@@ -162,17 +162,17 @@ namespace VelraVik
                         // rather than counting attachments.
                         if (message.Flags.HasFlag(MapiMessageFlags.MSGFLAG_HASATTACH))
                         {
-                            this.Invoke((MethodInvoker)(() => { mailList.Items.Add(BuildList(message)); }));
+                            this.Invoke((MethodInvoker)(() => { mailList.Items.Add(BuildListItem(message)); }));
                         }
                     }
                 }
             }
-            catch (Exception x)
+            catch (Exception)
             {
 
             }
         }
-        public ListViewItem BuildList(MapiMessage mail)
+        public ListViewItem BuildListItem(MapiMessage mail)
         {
             // Adding the message here, in the same call that produces its list item, keeps
             // searchResultList index-aligned with mailList.Items. The open and save handlers look
@@ -204,13 +204,13 @@ namespace VelraVik
                 // Sub-items follow the column order FROM, TO, SUBJECT, DATE/TIME. The item's own
                 // text stays empty, so the first, 24-pixel column shows only the icon.
                 item.SubItems.Add(mail.SenderName);
-                item.SubItems.Add(mail.DisplayTo.ToString());
+                item.SubItems.Add(mail.DisplayTo);
                 item.SubItems.Add(mail.Subject);
                 // The date and time are formatted with the current culture's long date and long
                 // time patterns, joined by a space.
                 item.SubItems.Add(mail.DeliveryTime.ToLongDateString() + " " + mail.DeliveryTime.ToLongTimeString());
             }
-            catch(Exception x)
+            catch (Exception)
             {
                 
             }
@@ -255,9 +255,9 @@ namespace VelraVik
                 // MultiSelect is off, so at most one item is selected. Its position in
                 // mailList.Items is also the position of its message in searchResultList.
                 int index = mailList.Items.IndexOf(mailList.SelectedItems[0]);
-                MapiMessage mails = searchResultList[index];
-                Mail mapi = new Mail(mails);
-                mapi.ShowDialog();
+                MapiMessage message = searchResultList[index];
+                Mail mailForm = new Mail(message);
+                mailForm.ShowDialog();
             }
             else
             {

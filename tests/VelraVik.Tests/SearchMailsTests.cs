@@ -59,7 +59,7 @@ public class SearchMailsTests
             int Icon(MapiMessageFlags flags)
             {
                 typeof(MapiMessage).GetProperty("Flags").SetValue(message, flags);
-                return search.BuildList(message).ImageIndex;
+                return search.BuildListItem(message).ImageIndex;
             }
             Assert.Equal(0, Icon(MapiMessageFlags.MSGFLAG_READ));
             Assert.Equal(1, Icon(MapiMessageFlags.MSGFLAG_READ | MapiMessageFlags.MSGFLAG_HASATTACH));
