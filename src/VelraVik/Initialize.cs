@@ -11,8 +11,8 @@ namespace VelraVik
     /// </summary>
     public class Initialize : Form
     {
-        private Label Minimize;
-        private Label Close;
+        private Label labelMinimize;
+        private Label labelClose;
         private Label tasks;
         private Label bigApp;
         private Label appMini;
@@ -69,12 +69,12 @@ namespace VelraVik
         /// <summary>
         /// The form has no title bar, so these labels stand in for the caption buttons.
         /// </summary>
-        private void Minimize_Click(object sender, EventArgs e)
+        private void labelMinimize_Click(object sender, EventArgs e)
         {
             WindowState = System.Windows.Forms.FormWindowState.Minimized;
         }
 
-        private void Close_Click(object sender, EventArgs e)
+        private void labelClose_Click(object sender, EventArgs e)
         {
             Application.Exit();
         }
@@ -98,8 +98,8 @@ namespace VelraVik
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Initialize));
-            Minimize = new System.Windows.Forms.Label();
-            Close = new System.Windows.Forms.Label();
+            labelMinimize = new System.Windows.Forms.Label();
+            labelClose = new System.Windows.Forms.Label();
             tasks = new System.Windows.Forms.Label();
             bigApp = new System.Windows.Forms.Label();
             appMini = new System.Windows.Forms.Label();
@@ -109,31 +109,31 @@ namespace VelraVik
             ((System.ComponentModel.ISupportInitialize)(pictureBox1)).BeginInit();
             this.SuspendLayout();
             // 
-            // Minimize
+            // labelMinimize
             // 
-            Minimize.AutoSize = true;
-            Minimize.BackColor = System.Drawing.Color.Transparent;
-            Minimize.Font = new System.Drawing.Font("Webdings", 10f);
-            Minimize.ForeColor = System.Drawing.Color.White;
-            Minimize.Location = new System.Drawing.Point(385, 13);
-            Minimize.Name = "Minimize";
-            Minimize.Size = new System.Drawing.Size(23, 20);
-            Minimize.TabIndex = 18;
-            Minimize.Text = "0";
-            Minimize.Click += new System.EventHandler(this.Minimize_Click);
+            labelMinimize.AutoSize = true;
+            labelMinimize.BackColor = System.Drawing.Color.Transparent;
+            labelMinimize.Font = new System.Drawing.Font("Webdings", 10f);
+            labelMinimize.ForeColor = System.Drawing.Color.White;
+            labelMinimize.Location = new System.Drawing.Point(385, 13);
+            labelMinimize.Name = "labelMinimize";
+            labelMinimize.Size = new System.Drawing.Size(23, 20);
+            labelMinimize.TabIndex = 18;
+            labelMinimize.Text = "0";
+            labelMinimize.Click += new System.EventHandler(this.labelMinimize_Click);
             // 
-            // Close
+            // labelClose
             // 
-            Close.AutoSize = true;
-            Close.BackColor = System.Drawing.Color.Transparent;
-            Close.Font = new System.Drawing.Font("Webdings", 10f);
-            Close.ForeColor = System.Drawing.Color.White;
-            Close.Location = new System.Drawing.Point(411, 17);
-            Close.Name = "Close";
-            Close.Size = new System.Drawing.Size(23, 20);
-            Close.TabIndex = 17;
-            Close.Text = "r";
-            Close.Click += new System.EventHandler(this.Close_Click);
+            labelClose.AutoSize = true;
+            labelClose.BackColor = System.Drawing.Color.Transparent;
+            labelClose.Font = new System.Drawing.Font("Webdings", 10f);
+            labelClose.ForeColor = System.Drawing.Color.White;
+            labelClose.Location = new System.Drawing.Point(411, 17);
+            labelClose.Name = "labelClose";
+            labelClose.Size = new System.Drawing.Size(23, 20);
+            labelClose.TabIndex = 17;
+            labelClose.Text = "r";
+            labelClose.Click += new System.EventHandler(this.labelClose_Click);
             // 
             // tasks
             // 
@@ -193,8 +193,8 @@ namespace VelraVik
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(67)))), ((int)(((byte)(130)))), ((int)(((byte)(197)))));
             this.ClientSize = new System.Drawing.Size(443, 245);
-            this.Controls.Add(Minimize);
-            this.Controls.Add(Close);
+            this.Controls.Add(labelMinimize);
+            this.Controls.Add(labelClose);
             this.Controls.Add(tasks);
             this.Controls.Add(bigApp);
             this.Controls.Add(appMini);
